@@ -80,7 +80,8 @@ namespace UpdateServer {
         // as GetFileData takes it.
         private FileInfo[] FilesSince(string folder, string oldVersion) {
             Dictionary<string, FileInfo> newest = new Dictionary<string, FileInfo>();
-            foreach (KeyValuePair<Version, string> version in Versions(folder).Where(v => v.Key > new Version(oldVersion))) {
+            Version since = new Version(oldVersion);
+            foreach (KeyValuePair<Version, string> version in Versions(folder).Where(v => v.Key > since)) {
                 foreach (string path in Directory.GetFiles(version.Value, "*", SearchOption.AllDirectories)) {
                     newest[path.Substring(version.Value.Length)] = new FileInfo {
                         FileName = path.Substring(root.Length + 1).Replace('\\', '/'),
