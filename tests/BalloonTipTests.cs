@@ -55,7 +55,9 @@ public class BalloonTipTests
             balloon.BalloonClick += (s, e) => balloonClicks++;
             balloon.CloseButtonClick += (s, e) => closeClicks++;
             balloon.ShowAt(300, 300, "Title", "Content", BalloonTipIconType.Error);
+            // A slight move while the button is held still clicks.
             balloon.Send(0x0201, 20, 30);
+            balloon.Send(0x0200, 21, 31);
             balloon.Send(0x0202, 20, 30);
             Assert.Equal(1, balloonClicks);
             // Right and middle buttons do nothing.
@@ -65,6 +67,7 @@ public class BalloonTipTests
             balloon.Send(0x0208, 20, 30);
             Assert.Equal(1, balloonClicks);
             balloon.Send(0x0201, balloon.Width - 15, 15);
+            balloon.Send(0x0200, balloon.Width - 14, 16);
             balloon.Send(0x0202, balloon.Width - 15, 15);
             Assert.Equal(1, closeClicks);
             Assert.Equal(1, balloonClicks);

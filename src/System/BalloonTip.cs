@@ -60,6 +60,7 @@ namespace System
     private GraphicsPath balloonPath;
     private Region balloonRegion;
     private Font fontTitle;
+    private Font fontTitleDefault;
     private Font fontContent;
     private StringFormat titleFormat;
     private StringFormat contentFormat;
@@ -211,7 +212,7 @@ namespace System
       brush = new SolidBrush(colorBackground);
       borderPen = new Pen(colorBorder);
       balloonPath = new GraphicsPath();
-      fontTitle = new Font(DefaultFont, FontStyle.Bold);
+      fontTitle = fontTitleDefault = new Font(DefaultFont, FontStyle.Bold);
       fontContent = DefaultFont;
       titleFormat = new StringFormat();
       titleFormat.Alignment = StringAlignment.Near;
@@ -282,6 +283,7 @@ namespace System
         titleFormat.Dispose();
         contentFormat.Dispose();
         closeButtonImage.Dispose();
+        fontTitleDefault.Dispose();
       }
       base.Dispose(disposing);
     }
@@ -545,6 +547,12 @@ namespace System
       int x = e.X;
       int y = e.Y;
       Point point = new Point(x, y);
+      // A move while the button is held keeps the pressed state, so the release still clicks.
+      if (state == BalloonState.Pressed)
+      {
+        base.OnMouseMove(e);
+        return;
+      }
       // The close button is tested before the title because it sits inside the header row next to
       // the title.
       if (balloonBounds.Contains(point))
