@@ -492,13 +492,11 @@ namespace System
 
     protected override void OnMouseUp(MouseEventArgs e)
     {
-      int x = e.X;
-      int y = e.Y;
       // A click is raised only if the button was pressed on this balloon. A release outside
       // balloonBounds, for example on the tail, hides the balloon without raising either event.
       if (state == BalloonState.Pressed)
       {
-        Point point = new Point(x, y);
+        Point point = new Point(e.X, e.Y);
         if (!balloonBounds.Contains(point))
         {
           Disappear();
@@ -509,14 +507,14 @@ namespace System
           // click.
           if (showCloseButton && closeButtonBounds.Contains(point))
           {
-            if (!(CloseButtonClick == null))
+            if (CloseButtonClick != null)
             {
               CloseButtonClick(this, EventArgs.Empty);
             }
           }
           else
           {
-            if (!(BalloonClick == null))
+            if (BalloonClick != null)
             {
               BalloonClick(this, EventArgs.Empty);
             }
@@ -544,9 +542,7 @@ namespace System
 
     protected override void OnMouseMove(MouseEventArgs e)
     {
-      int x = e.X;
-      int y = e.Y;
-      Point point = new Point(x, y);
+      Point point = new Point(e.X, e.Y);
       // A move while the button is held keeps the pressed state, so the release still clicks.
       if (state == BalloonState.Pressed)
       {
@@ -557,7 +553,7 @@ namespace System
       // the title.
       if (balloonBounds.Contains(point))
       {
-        // must be checked first, since the close button is inside the content area
+        // must be checked first, since the close button is inside the balloon bounds
         if (showCloseButton && closeButtonBounds.Contains(point))
         {
           state = BalloonState.CloseButtonHover;
